@@ -524,8 +524,9 @@ public class GameManager : MonoBehaviour
         // takes 1 second.
         feverGlowIcon.DOFade(0.75f, blinkDuration).SetLoops(-1, LoopType.Yoyo);
         yield return new WaitForSeconds(feverDuration);
-        // After feverDuration seconds the boss AI component is switched off.
+        // After feverDuration seconds the boss AI component is switched off and the fever ends.
         ai.enabled = false;
+        CooldownFever();
     }
 
     /// <summary>
@@ -555,6 +556,8 @@ public class GameManager : MonoBehaviour
             }
         );
         feverGlowIcon.gameObject.SetActive(false);
+        // Words fall again for the next round
+        wordsManager.SetActive(true);
     }
 
     /// <summary>

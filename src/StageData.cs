@@ -59,8 +59,6 @@ public class StageData : MonoBehaviour
             Destroy(this);
         else
             Instance = this;
-
-        HighestUnlockedStageID = 3;
     }
 
     void Start()

@@ -28,9 +28,9 @@ public class TutorialManager : MonoBehaviour {
         }
     }
     void Start() {
-        // The tutorial appears only in scene "GameT16" and only in Tutorial mode; elsewhere the
+        // The tutorial appears only in scene "GameT16" and only in story mode; elsewhere the
         // dialog stays hidden.
-        if (SceneManager.GetActiveScene().name == "GameT16" && ModeManager.Instance.ModeChoice == ModeController.MODE.Tutorial) {
+        if (SceneManager.GetActiveScene().name == "GameT16" && ModeManager.Instance.ModeChoice == Mode.STORY) {
             tutorialDialog.gameObject.SetActive(true);
 
             // Page 0 is filled before the dialog animates in. tutorial needs at least one entry.

@@ -1,0 +1,18 @@
+using System.Linq;
+using Xunit;
+
+public class RandomExtensionsTests
+{
+    // J21
+    [Fact]
+    public void ShuffleReordersWithoutLosingItems()
+    {
+        string[] words = { "SURA", "DIRA", "JAYA", "NINGRAT", "LEBUR", "DENING", "PANGASTUTI" };
+        string[] shuffled = (string[])words.Clone();
+
+        new System.Random(3).Shuffle(shuffled);
+
+        Assert.NotEqual(words, shuffled);
+        Assert.Equal(words.OrderBy(w => w), shuffled.OrderBy(w => w));
+    }
+}
