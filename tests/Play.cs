@@ -21,7 +21,6 @@ public abstract class Play : IDisposable
         Engine.Reset();
         Scenes.Register();
         UnityEngine.Random.InitState(7);
-        Engine.Start();
     }
 
     public void Dispose()
@@ -31,6 +30,9 @@ public abstract class Play : IDisposable
 
     /// <summary>What the game printed: sounds played and log lines.</summary>
     protected string Output => _output.ToString();
+
+    /// <summary>Starts at build index 0, as the host does; PlayerPrefs set before it count.</summary>
+    protected static void Start() => Engine.Start();
 
     protected static string Scene => SceneManager.GetActiveScene().name;
 
@@ -50,7 +52,29 @@ public abstract class Play : IDisposable
 
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
+    protected static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>();
+
     protected static string TextOf(string name) => Get<UnityEngine.UI.Text>(name).text;
+
+    /// <summary>Starts and opens a stage in challenge mode, which shows no tutorial.</summary>
+    protected static GameManager Fight(string scene)
+    {
+        Start();
+        ModeManager.Instance.ModeChoice = Mode.CHALLENGE;
+        Load(scene);
+        return GameManager.Instance;
+    }
+
+    /// <summary>Drops a word of the phrase from its pool right onto the player.</summary>
+    protected static void Drop(int word)
+    {
+        WordsManager words = UnityEngine.Object.FindObjectOfType<WordsManager>() ?? Words;
+        Words = words;
+        PoolManager.Instance.ReuseObject(words.wordPrefabs[word], Get("Player").transform.position, Quaternion.identity);
+        Engine.Step();
+    }
+
+    private static WordsManager Words;
 
     /// <summary>Runs frames until the scene is active, at most the given seconds.</summary>
     protected static void WaitFor(string scene, float seconds)
