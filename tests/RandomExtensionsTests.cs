@@ -10,7 +10,7 @@ public class RandomExtensionsTests
         string[] words = { "SURA", "DIRA", "JAYA", "NINGRAT", "LEBUR", "DENING", "PANGASTUTI" };
         string[] shuffled = (string[])words.Clone();
 
-        new System.Random(3).Shuffle(shuffled);
+        RandomExtensions.Shuffle(new System.Random(3), shuffled);
 
         Assert.NotEqual(words, shuffled);
         Assert.Equal(words.OrderBy(w => w), shuffled.OrderBy(w => w));
