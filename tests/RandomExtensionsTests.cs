@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-public class RandomExtensionsTests
+public class RandomExtensionsTests : Play
 {
     // J21
     [Fact]

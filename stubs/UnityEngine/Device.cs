@@ -54,8 +54,6 @@ namespace UnityEngine
     public enum ThreadPriority
     {
         Low,
-        BelowNormal,
-        Normal,
         High
     }
 
@@ -71,7 +69,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+        public static ThreadPriority backgroundLoadingPriority { get; set; }
 
         public static void Quit()
         {

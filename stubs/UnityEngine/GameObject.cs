@@ -28,11 +28,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public bool activeSelf
-        {
-            get { return _activeSelf; }
-        }
-
         public bool activeInHierarchy
         {
             get

@@ -11,7 +11,7 @@ namespace UnityEngine.SceneManagement
 
     public struct Scene
     {
-        public Scene(int buildIndex, string name)
+        internal Scene(int buildIndex, string name)
         {
             this.buildIndex = buildIndex;
             this.name = name;
