@@ -210,7 +210,7 @@ public static class Scenes
 
     private static void Cutscene1()
     {
-        GameObject camera = MusicCamera("story-music");
+        MusicCamera("story-music");
         Transform canvas = Canvas();
         Stage1 stage = Node("Stage1").AddComponent<Stage1>();
         stage.whitePanel = Picture("WhitePanel", canvas);
