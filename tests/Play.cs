@@ -68,13 +68,10 @@ public abstract class Play : IDisposable
     /// <summary>Drops a word of the phrase from its pool right onto the player.</summary>
     protected static void Drop(int word)
     {
-        WordsManager words = UnityEngine.Object.FindObjectOfType<WordsManager>() ?? Words;
-        Words = words;
+        WordsManager words = GameManager.Instance.wordsManager.GetComponent<WordsManager>();
         PoolManager.Instance.ReuseObject(words.wordPrefabs[word], Get("Player").transform.position, Quaternion.identity);
         Engine.Step();
     }
-
-    private static WordsManager Words;
 
     /// <summary>Runs frames until the scene is active, at most the given seconds.</summary>
     protected static void WaitFor(string scene, float seconds)
