@@ -153,6 +153,11 @@ public class GameManager : MonoBehaviour
     private bool inCooldown;
 
     /// <summary>
+    /// Will be true once Win or Lose has run, so the fight is decided only once
+    /// </summary>
+    private bool _isDecided;
+
+    /// <summary>
     /// The damage that will be taken from boss' HP
     /// </summary>
     public float playerDamage = 4f;
@@ -468,6 +473,14 @@ public class GameManager : MonoBehaviour
     {
         // The game slows to quarter speed for the fever intro; FeverTime sets it back to 1.
         Time.timeScale = 0.25f;
+        // FindGameObjectsWithTag returns only active objects, so only words currently on screen
+        // are hidden. No word falls or can be caught until the next round.
+        GameObject[] words = GameObject.FindGameObjectsWithTag("Word");
+        for (int i = 0; i < words.Length; i++)
+        {
+            words[i].SetActive(false);
+        }
+        wordsManager.SetActive(false);
         feverAnimator.SetTrigger("TriggerFeverAnim");
         SoundManager.Instance.PlayingSound
         ("fever", SoundManager.Instance.CurrentSoundVol);
@@ -496,14 +509,6 @@ public class GameManager : MonoBehaviour
         // Normal speed is restored before anything else runs.
         Time.timeScale = 1;
         _isOnFever = true;
-        // FindGameObjectsWithTag returns only active objects, so only words currently on screen
-        // are hidden.
-        GameObject[] words = GameObject.FindGameObjectsWithTag("Word");
-        for (int i = 0; i < words.Length; i++)
-        {
-            words[i].SetActive(false);
-        }
-        wordsManager.SetActive(false);
         // Progress restarts from the first word for the next round.
         _wordIndex = 0;
         _wordIndexHighPriority = _wordIndex;
@@ -519,13 +524,14 @@ public class GameManager : MonoBehaviour
     IEnumerator FeverMode()
     {
         float blinkDuration = 1;
+        // The boss AI component is switched off for the fever's duration.
+        ai.enabled = false;
         feverGlowIcon.gameObject.SetActive(true);
         // SetLoops(-1) makes the glow pulse run until the tween is killed. Each half of the pulse
         // takes 1 second.
         feverGlowIcon.DOFade(0.75f, blinkDuration).SetLoops(-1, LoopType.Yoyo);
         yield return new WaitForSeconds(feverDuration);
-        // After feverDuration seconds the boss AI component is switched off and the fever ends.
-        ai.enabled = false;
+        // After feverDuration seconds the fever ends.
         CooldownFever();
     }
 
@@ -553,11 +559,13 @@ public class GameManager : MonoBehaviour
             delegate ()
             {
                 feverBar.gameObject.SetActive(false);
+                // Words fall again for the next round
+                wordsManager.SetActive(true);
             }
         );
         feverGlowIcon.gameObject.SetActive(false);
-        // Words fall again for the next round
-        wordsManager.SetActive(true);
+        // The boss moves and attacks again
+        ai.enabled = true;
     }
 
     /// <summary>
@@ -565,6 +573,10 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void TakeDamage()
     {
+        // A boss already at 0 HP has queued its Win.
+        if (_currentBossHP <= 0)
+            return;
+
         // Stops the previous hit's fade so it cannot overwrite the new red flash.
         bossRenderer.DOKill();
         bossRenderer.color = bossDamagedColor; // RED
@@ -604,6 +616,7 @@ public class GameManager : MonoBehaviour
         {
             if (_currentHearts < 0) // Player's HP = 0
             {
+                inCooldown = true; // Lose is queued only once
                 // Fade out the audio first then show the losing dialog
                 MusicManager.Instance.Source.DOFade(0, 0.5f).OnComplete
                 (
@@ -653,6 +666,10 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void Win()
     {
+        if (_isDecided)
+            return;
+        _isDecided = true;
+
         // In challenge mode nothing is unlocked; finishing the chain loads the congrats scene.
         if (ModeManager.Instance.ModeChoice == Mode.CHALLENGE)
         {
@@ -684,6 +701,10 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void Lose()
     {
+        if (_isDecided)
+            return;
+        _isDecided = true;
+
         if (ModeManager.Instance.ModeChoice == Mode.CHALLENGE)
         {
             // LoadScene completes on a later frame, so the lines after it still run.

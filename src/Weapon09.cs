@@ -37,7 +37,7 @@ public class Weapon09 : MonoBehaviour {
     /// order here only decides which moves happen in the same frame.
     /// </summary>
     public void LaunchAttack(StatePatternEnemyAI enemyAI, float chaseSpeed, float fallSpeed, float raiseSpeed, float yPoint) {
-        CaptureAxis();
+        CaptureAxis(enemyAI);
         ChaseAtX(enemyAI, chaseSpeed);
         SlamGround(enemyAI, fallSpeed, yPoint);
         RaiseUp(enemyAI, raiseSpeed);
@@ -45,13 +45,14 @@ public class Weapon09 : MonoBehaviour {
 
     /// <summary>
     /// The player's x is taken once per attack, so the boss aims where the player was at the start,
-    /// not where the player is now.
+    /// not where the player is now. The boss's height is taken with it, to rise back to.
     /// </summary>
-    private void CaptureAxis() {
+    private void CaptureAxis(StatePatternEnemyAI enemyAI) {
         if (!_isPosCaptured) {
             Vector2 pos = GameObject.FindGameObjectWithTag("Player").transform.position;
 
             _xAxisPlayer = pos.x;
+            _yAxisEnemyAI = enemyAI.transform.position.y;
             _isPosCaptured = true;
         }
     }
@@ -60,9 +61,6 @@ public class Weapon09 : MonoBehaviour {
     private void ChaseAtX(StatePatternEnemyAI enemyAI, float chaseSpeed) {
         if (!IsAtPosition(enemyAI.transform.position.x, _xAxisPlayer)) {
             enemyAI.transform.position = Vector2.MoveTowards(enemyAI.transform.position, new Vector2(_xAxisPlayer, enemyAI.transform.position.y), chaseSpeed * Time.deltaTime);
-            // The return height is recorded only while chasing. If the boss already starts at the
-            // player's x, the value left from the previous slam is reused.
-            _yAxisEnemyAI = enemyAI.transform.position.y;
         }
     }
 

@@ -45,6 +45,23 @@ public class BossTests : Play
         Assert.True(fired);
     }
 
+    [Fact]
+    public void BossIsOffDuringAFeverAndRunsAgainAfterIt()
+    {
+        GameManager game = Fight("GameT17");
+        StatePatternEnemyAI ai = Find<StatePatternEnemyAI>();
+        Wait(0.1f);
+        for (int word = 0; word < 4; word++)
+            Drop(word);
+        Wait(3.7f);
+        Assert.True(game.IsOnFever);
+        Assert.False(ai.enabled);
+        Wait(5f);
+        Vector3 after = ai.transform.position;
+        Wait(10f);
+        Assert.NotEqual(after, ai.transform.position);
+    }
+
     // J17
     [Fact]
     public void EveryWeaponFiresThenEndsAfterItsDuration()
@@ -84,6 +101,15 @@ public class BossTests : Play
         Assert.Equal(0f, Get("Main Camera").transform.position.x);
         Assert.False(Shown("Heart3"));
         Assert.True(Shown("Heart2"));
+    }
+
+    [Fact]
+    public void GroundSlamRisesBackToTheHeightItFellFrom()
+    {
+        Fight("GameT17");
+        Get("Boss").transform.position = new Vector3(0, 1.5f, 0);
+        Attack("GameT17", (ai, end) => AttackManager.Instance.AtkCodeW09(ai, end), 8, null, 0);
+        Assert.Equal(new Vector3(0, 1.5f, 0), Get("Boss").transform.position);
     }
 
     [Fact]

@@ -150,10 +150,23 @@ public class GameplayTests : Play
         Click("TapArea");
         Engine.Step();
         Assert.Equal(0, Bullets);
-        Assert.True(Shown("WordsManager"));
+        Assert.False(Shown("WordsManager"));
         Assert.InRange(Get<Image>("FeverBar").fillAmount, 0.01f, 0.99f);
         Wait(4f);
         Assert.False(Shown("FeverBar"));
+        Assert.True(Shown("WordsManager"));
+    }
+
+    [Fact]
+    public void NoWordFallsBetweenTheLastCatchAndTheFever()
+    {
+        Fight("GameT17");
+        Wait(1.5f);
+        for (int word = 0; word < 4; word++)
+            Drop(word);
+        Wait(3.7f);
+        Assert.True(GameManager.Instance.IsOnFever);
+        Assert.DoesNotContain("Error", Output);
     }
 
     // J14
@@ -180,12 +193,14 @@ public class GameplayTests : Play
         for (int hit = 0; hit < 84; hit++)
             game.TakeDamage();
         Assert.Equal("0/336", TextOf("BossHP"));
+        Assert.Equal(0f, Get<Image>("BossHPBar").fillAmount, 3);
         Wait(0.2f);
         Assert.Equal(0f, MusicManager.Instance.Source.volume);
         Assert.True(Shown("WinDialog"));
         Assert.Contains("[sound] win", Output);
-        Assert.Equal(2, StageData.Instance.HighestUnlockedStageID);
+        Assert.Equal(1, StageData.Instance.HighestUnlockedStageID);
         Assert.True(StageData.Instance.IsCleared);
+        Assert.Equal(1, Played("win"));
     }
 
     [Fact]
@@ -201,6 +216,23 @@ public class GameplayTests : Play
         Click("Ending");
         Engine.Step();
         Assert.Equal("Ending", Scene);
+    }
+
+    [Fact]
+    public void AWonFightCannotBeLostNorALostOneWon()
+    {
+        Start();
+        Load("GameT17");
+        GameManager.Instance.Win();
+        GameManager.Instance.Lose();
+        Assert.False(Shown("LoseDialog"));
+        Assert.True(StageData.Instance.IsCleared);
+
+        Load("GameT17");
+        GameManager.Instance.Lose();
+        GameManager.Instance.Win();
+        Assert.False(Shown("WinDialog"));
+        Assert.Equal(1, StageData.Instance.HighestUnlockedStageID);
     }
 
     // J15
@@ -229,7 +261,7 @@ public class GameplayTests : Play
         Assert.False(Shown("LoseDialog"));
         Wait(3.6f);
         Assert.True(Shown("LoseDialog"));
-        Assert.Contains("[sound] lose", Output);
+        Assert.Equal(1, Played("lose"));
         Click("Retry");
         Engine.Step();
         Assert.Equal("Loading", Scene);

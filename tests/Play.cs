@@ -31,6 +31,9 @@ public abstract class Play : IDisposable
     /// <summary>What the game printed: sounds played and log lines.</summary>
     protected string Output => _output.ToString();
 
+    /// <summary>How often the sound was played.</summary>
+    protected int Played(string sound) => Output.Split("[sound] " + sound + " ").Length - 1;
+
     /// <summary>Starts at build index 0, as the host does; PlayerPrefs set before it count.</summary>
     protected static void Start() => Engine.Start();
 
