@@ -675,7 +675,11 @@ public class GameManager : MonoBehaviour
         {
             // All challenge stages have been played
             if (ModeManager.Instance.IsFinished())
+            {
                 SceneManager.LoadScene("CongratsChallenge");
+                // The next challenge starts from the first stage again.
+                ModeManager.Instance.ResetStage();
+            }
             else
                 gameUIScript.ShowWinChallengeDialog();
         }

@@ -54,8 +54,8 @@ public class ModeManager : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        // The challenge covers stages 0 through the highest unlocked at Start, e.g. ID 2 gives [0,
-        // 1, 2]. Stages unlocked later are not included.
+        // The challenge covers stages 0 through the highest unlocked when it starts, e.g. ID 2
+        // gives [0, 1, 2].
         sceneIndexes = new int[StageData.Instance.HighestUnlockedStageID + 1];
         // Loop till highest stage is unlocked
         for (int i = 0; i < sceneIndexes.Length; i++)
@@ -69,6 +69,9 @@ public class ModeManager : MonoBehaviour
     /// </summary>
     public void ChallengeMode(out int indexScene)
     {
+        // A challenge starting from its first stage takes the stages unlocked by now
+        if (currentIndex == 0)
+            Start();
         // Index of a scene
         indexScene = sceneIndexes[currentIndex];
         // If all scene has been played

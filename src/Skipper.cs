@@ -26,6 +26,8 @@ public class Skipper : MonoBehaviour
     /// <param name="sceneIndex"></param>
     public void Skip(int sceneIndex)
     {
+        // A cutscene's slowed ending would slow the loading screen and the stage too.
+        Time.timeScale = 1;
         // Goes through the loading screen rather than loading the scene directly.
         LoadingScreenManager.LoadScene(sceneIndex);
     }

@@ -127,6 +127,8 @@ public class SoundManager : MonoBehaviour {
     /// Restores the labels from the stored prefs, so unsaved choices shown in the UI are discarded.
     /// </summary>
     public void CancelSoundSettings() {
+        // This object outlives scene loads, so the main screen that is showing is looked up again.
+        uiScript = FindObjectOfType<MainScreenUI>();
         string oldMusic = CurrentMusicVol;
         string oldSound = CurrentSoundVol;
         uiScript.musicText.text = oldMusic;

@@ -39,6 +39,23 @@ public class ChallengeTests : Play
         Click("TapArea");
         Engine.Step();
         Assert.Equal("MainScreen", Scene);
+        Load("GameMode");
+        Click("Start");
+        WaitFor("GameT16", 3f);
+    }
+
+    [Fact]
+    public void AStageClearedInTheStoryIsInTheNextChallenge()
+    {
+        Start();
+        Load("GameT17");
+        GameManager.Instance.Win();
+        Load("GameMode");
+        Click("Start");
+        WaitFor("GameT16", 3f);
+        GameManager.Instance.Win();
+        Click("Next");
+        WaitFor("GameT17", 3f);
     }
 
     [Fact]

@@ -42,6 +42,18 @@ public class LoadingTests : Play
         WaitFor("GameT17", 3f);
     }
 
+    [Fact]
+    public void SkipDuringASlowedEndingLoadsAtNormalSpeed()
+    {
+        Start();
+        Load("1");
+        for (int i = 0; i < 90 * 60 && Time.timeScale == 1f; i++)
+            Engine.Step();
+        Click("Skip");
+        Assert.Equal(1f, Time.timeScale);
+        WaitFor("GameT16", 3f);
+    }
+
     // J8
     [Fact]
     public void IntroFadesEachLineThenGoesToTheFirstCutscene()

@@ -56,6 +56,20 @@ public class MainScreenTests : Play
         Assert.Equal("HIGH", PlayerPrefs.GetString("MusicVol"));
     }
 
+    [Fact]
+    public void CancelRestoresTheLabelsAfterComingBackToTheMainScreen()
+    {
+        Start();
+        Load("Stage");
+        Load("MainScreen");
+        Wait(1.3f);
+        Click("Settings");
+        Engine.Step();
+        Click("Music");
+        Click("SettingsCancel");
+        Assert.Equal("MID", TextOf("MusicLevel"));
+    }
+
     // J3
     [Fact]
     public void CreditsOpenAndClose()
