@@ -132,6 +132,8 @@ public static class Host
             Show(root.transform, "  ");
     }
 
+    private static string Number(float value) => value.ToString("0.00", CultureInfo.InvariantCulture);
+
     private static void Show(Transform transform, string indent)
     {
         if (!transform.gameObject.activeInHierarchy)
@@ -150,6 +152,18 @@ public static class Host
             line += " alpha " + color.Value.a.ToString("0.00", CultureInfo.InvariantCulture);
         if (button != null && !button.interactable)
             line += " (not interactable)";
+        if (!transform.eulerAngles.Equals(Vector3.zero))
+            line += " turned " + transform.eulerAngles;
+        if (!transform.localScale.Equals(new Vector3(1, 1, 1)))
+            line += " scale " + transform.localScale;
+        if (color != null && (color.Value.r < 1f || color.Value.g < 1f || color.Value.b < 1f))
+            line += " rgb " + Number(color.Value.r) + " " + Number(color.Value.g) + " " + Number(color.Value.b);
+        Sprite picture = image != null ? image.sprite : sprite != null ? sprite.sprite : null;
+        if (picture != null && picture.name != transform.name.Replace("(Clone)", string.Empty))
+            line += " sprite " + picture.name;
+        AudioSource audio = transform.GetComponent<AudioSource>();
+        if (audio != null)
+            line += " volume " + Number(audio.volume) + (audio.mute ? " muted" : string.Empty);
         Console.WriteLine(line);
         for (int i = 0; i < transform.childCount; i++)
             Show(transform.GetChild(i), indent + "  ");

@@ -174,7 +174,7 @@ public static class Scenes
     {
         MusicCamera("menu-music");
         Transform canvas = Canvas();
-        GameObject guide = Node("Guide", canvas);
+        GameObject guide = Node("GuideScreen", canvas);
         UIMainScreen screen = guide.AddComponent<UIMainScreen>();
         UIEventHandler handler = guide.AddComponent<UIEventHandler>();
         Label("GuideText", canvas, "Hold the arrows to move, catch the phrase's words in order, tap to shoot in fever.");
@@ -217,7 +217,7 @@ public static class Scenes
         stage.mbahSugeng = Character("MbahSugeng", -4, -2);
         stage.musuh = Character("Musuh", 4, 1);
         stage.bullet = Character("Bullet", 3, 1);
-        stage.tandaSeru = Character("TandaSeru", -3, -1);
+        stage.tandaSeru = Character("TandaSeru", -3, -1, false);
         DialogBox(canvas, out stage.dialogBox, out stage.ownerText, out stage.dialogText);
         stage.conversation = Lines(26);
         Destinations(new Vector2(-3, -2), new Vector2(-2, -2), new Vector2(-1, -2), new Vector2(2, -2), new Vector2(-3, -1));
@@ -234,7 +234,7 @@ public static class Scenes
         stage.camera = camera;
         stage.mbahSugeng = Character("MbahSugeng", -4, -2);
         stage.musuh = Character("Musuh", 3, 1);
-        stage.tandaSeru = Character("TandaSeru", -3, -1);
+        stage.tandaSeru = Character("TandaSeru", -3, -1, false);
         stage.introText = Label("IntroText", canvas, string.Empty);
         stage.intro = new[] { "The second mask waits by the river.", "Its eyes glow in the dark." };
         DialogBox(canvas, out stage.dialogBox, out stage.ownerText, out stage.dialogText);
@@ -252,7 +252,7 @@ public static class Scenes
         stage.camera = camera;
         stage.mbahSugeng = Character("MbahSugeng", -4, -2);
         stage.musuh = Character("Musuh", 3, 2);
-        stage.tandaSeru = Character("TandaSeru", -3, -1);
+        stage.tandaSeru = Character("TandaSeru", -3, -1, false);
         DialogBox(canvas, out stage.dialogBox, out stage.ownerText, out stage.dialogText);
         stage.conversation = Lines(14);
         Destinations(new Vector2(-2.5f, -2), new Vector2(-2, -2), new Vector2(3, -2), new Vector2(3, 0));
@@ -272,7 +272,7 @@ public static class Scenes
         stage.laser = new[] { Character("LaserLeft", -1, 1).GetComponent<SpriteRenderer>(), Character("LaserRight", 1, 1).GetComponent<SpriteRenderer>() };
         stage.mbahSugeng = Character("MbahSugeng", -4, -2);
         stage.musuh = Character("Musuh", 3, 1);
-        stage.tandaSeru = Character("TandaSeru", -3, -1);
+        stage.tandaSeru = Character("TandaSeru", -3, -1, false);
         DialogBox(canvas, out stage.dialogBox, out stage.ownerText, out stage.dialogText);
         stage.conversation = Lines(45);
         Destinations(new Vector2(-2.5f, -2), new Vector2(-2, -2), new Vector2(-1, -2), new Vector2(1, -2), new Vector2(2, -1));
@@ -307,9 +307,9 @@ public static class Scenes
     /// <summary>
     /// A blank sprite whose first child carries the Animator and SpriteRenderer.
     /// </summary>
-    private static GameObject Character(string name, float x, float y)
+    private static GameObject Character(string name, float x, float y, bool active = true)
     {
-        GameObject character = Node(name, null, x, y);
+        GameObject character = Node(name, null, x, y, active: active);
         character.AddComponent<SpriteRenderer>().sprite = Blank(name);
         GameObject body = Node("Body", character.transform);
         body.AddComponent<Animator>();

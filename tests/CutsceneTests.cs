@@ -9,6 +9,7 @@ public class CutsceneTests : Play
     {
         Start();
         Load("1");
+        Assert.False(Shown("TandaSeru"));
         Vector3 start = Get("MbahSugeng").transform.position;
         UnityEngine.UI.Text dialog = Find<Stage1>().dialogText;
         for (int i = 0; i < 600 && dialog.text == string.Empty; i++)

@@ -51,7 +51,7 @@ public class GuideTests : Play
         Start();
         (string button, string scene)[] routes =
         {
-            ("Play", "GameMode"), ("Intro", "Game"), ("Menu", "MainScreen"), ("Back", "MainScreen"), ("Help", "Panduan")
+            ("Play", "GameMode"), ("Intro", "Game"), ("Menu", "MainScreen"), ("Back", "MainScreen"), ("Help", "Panduan"), ("Guide", "Panduan")
         };
         foreach ((string button, string scene) in routes)
         {

@@ -39,11 +39,6 @@ namespace UnityEngine
         {
             return gameObject.GetComponentsInChildren<T>(includeInactive);
         }
-
-        public void SendMessage(string methodName)
-        {
-            gameObject.SendMessage(methodName);
-        }
     }
 
     public class Behaviour : Component
