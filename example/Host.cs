@@ -127,7 +127,7 @@ public static class Host
     /// </summary>
     public static void Show()
     {
-        Console.WriteLine("scene " + SceneManager.GetActiveScene().name + " at " + Time.timeSinceLevelLoad.ToString("0.00", CultureInfo.InvariantCulture) + " s");
+        Console.WriteLine("scene " + SceneManager.GetActiveScene().name + " at " + Number(Time.timeSinceLevelLoad) + " s");
         foreach (GameObject root in Engine.Roots())
             Show(root.transform, "  ");
     }
@@ -146,10 +146,10 @@ public static class Host
         if (text != null)
             line += " \"" + text.text + "\"";
         if (image != null && image.fillAmount < 1f)
-            line += " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+            line += " fill " + Number(image.fillAmount);
         Color? color = image != null ? image.color : text != null ? text.color : sprite != null ? sprite.color : (Color?)null;
         if (color != null && color.Value.a < 1f)
-            line += " alpha " + color.Value.a.ToString("0.00", CultureInfo.InvariantCulture);
+            line += " alpha " + Number(color.Value.a);
         if (button != null && !button.interactable)
             line += " (not interactable)";
         if (!transform.eulerAngles.Equals(Vector3.zero))
