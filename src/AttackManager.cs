@@ -126,7 +126,7 @@ public class AttackManager : MonoBehaviour {
         PoolManager tempPool2 = new PoolManager();
         _tempPool2 = tempPool2;
 
-        _tempPool2.CreatePool(projLeftEye.prefab, poolSizeW01, rightEye, Vector2.zero);
+        _tempPool2.CreatePool(projRightEye.prefab, poolSizeW01, rightEye, Vector2.zero);
 
         Weapon01[] weapon02Right = rightEye.GetComponentsInChildren<Weapon01>(true);
 
@@ -268,6 +268,8 @@ public class AttackManager : MonoBehaviour {
                 if (enemyAI.isTimeToAttack) {
                     // start animation to idle
                     enemyAI.topengAnimator.SetBool("IsStop", true);
+                    // Re-armed here too, for a volley that starts at the origin.
+                    _playSoundOnce = false;
                 }
             }
 

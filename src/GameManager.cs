@@ -685,12 +685,13 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            // Stages.Count - 1 is the last stage index. Clearing the final stage unlocks nothing
-            // and leaves IsCleared false.
+            // Stages.Count - 1 is the last stage index. Clearing the final stage, or replaying a
+            // stage below the highest unlocked one, unlocks nothing and leaves IsCleared false.
             StageData.Instance.IsCleared = true;
 
-            // Unlock the next stage if there is one
-            if (StageData.Instance.HighestUnlockedStageID < StageData.Instance.Stages.Count - 1)
+            // Unlock the next stage if this was the highest unlocked one and there is a next one
+            if (StageData.Instance.Stages.IndexOf(SceneManager.GetActiveScene().name) == StageData.Instance.HighestUnlockedStageID
+                && StageData.Instance.HighestUnlockedStageID < StageData.Instance.Stages.Count - 1)
                 StageData.Instance.HighestUnlockedStageID++;
             else
                 StageData.Instance.IsCleared = false;

@@ -67,8 +67,8 @@ public class Weapon09 : MonoBehaviour {
     private void SlamGround(StatePatternEnemyAI enemyAI, float fallSpeed, float yPoint) {
         StartSlamDelay();
 
-        // Between the two checks the animator is told to stop before the fall starts.
-        if (Time.time > (_toSlamDelay / 2f))
+        // Halfway through the standby the animator is told to stop, before the fall starts.
+        if (Time.time > _toSlamDelay - (_standbyDuration / 2f))
             enemyAI.topengAnimator.SetBool("IsStop", true);
 
         if (Time.time > _toSlamDelay) {

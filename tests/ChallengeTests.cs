@@ -48,7 +48,7 @@ public class ChallengeTests : Play
     public void AStageClearedInTheStoryIsInTheNextChallenge()
     {
         Start();
-        Load("GameT17");
+        Load("GameT16");
         GameManager.Instance.Win();
         Load("GameMode");
         Click("Start");

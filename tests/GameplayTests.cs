@@ -173,6 +173,7 @@ public class GameplayTests : Play
     [Fact]
     public void BulletsHurtTheBossAndZeroHpWinsTheStory()
     {
+        PlayerPrefs.SetInt("highestStageID", 1);
         Start();
         Load("GameT17");
         GameManager game = GameManager.Instance;
@@ -194,13 +195,28 @@ public class GameplayTests : Play
             game.TakeDamage();
         Assert.Equal("0/336", TextOf("BossHP"));
         Assert.Equal(0f, Get<Image>("BossHPBar").fillAmount, 3);
+        game.TakeDamage();
+        Engine.Step();
+        game.TakeDamage();
         Wait(0.2f);
         Assert.Equal(0f, MusicManager.Instance.Source.volume);
         Assert.True(Shown("WinDialog"));
         Assert.Contains("[sound] win", Output);
-        Assert.Equal(1, StageData.Instance.HighestUnlockedStageID);
+        Assert.Equal(2, StageData.Instance.HighestUnlockedStageID);
         Assert.True(StageData.Instance.IsCleared);
         Assert.Equal(1, Played("win"));
+    }
+
+    [Fact]
+    public void ReplayingAnEarlierStageUnlocksNothing()
+    {
+        PlayerPrefs.SetInt("highestStageID", 2);
+        Start();
+        Load("GameT17");
+        GameManager.Instance.Win();
+        Assert.True(Shown("WinDialog"));
+        Assert.Equal(2, StageData.Instance.HighestUnlockedStageID);
+        Assert.False(StageData.Instance.IsCleared);
     }
 
     [Fact]
@@ -221,6 +237,7 @@ public class GameplayTests : Play
     [Fact]
     public void AWonFightCannotBeLostNorALostOneWon()
     {
+        PlayerPrefs.SetInt("highestStageID", 1);
         Start();
         Load("GameT17");
         GameManager.Instance.Win();
@@ -232,7 +249,7 @@ public class GameplayTests : Play
         GameManager.Instance.Lose();
         GameManager.Instance.Win();
         Assert.False(Shown("WinDialog"));
-        Assert.Equal(1, StageData.Instance.HighestUnlockedStageID);
+        Assert.Equal(2, StageData.Instance.HighestUnlockedStageID);
     }
 
     // J15
