@@ -56,8 +56,8 @@ public class IntroEnding : MonoBehaviour {
         else
             sceneDestination = "MainScreen";
 
-        SceneManager.LoadScene(sceneDestination);
-        LoadingScreenManager.LoadScene(SceneManager.GetSceneByName(sceneDestination).buildIndex);
+        // The build index comes from the build order, since a scene not loaded yet has none.
+        LoadingScreenManager.LoadScene(System.Array.IndexOf(ReadSceneNames.singleton.scenes, sceneDestination));
     }
 
 }

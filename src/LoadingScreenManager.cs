@@ -117,8 +117,8 @@ public class LoadingScreenManager : MonoBehaviour
         // loaded.
         StartOperation(levelNum);
 
-        // While scene loading is inprogress
-        while (operation.isDone == false)
+        // While scene loading is inprogress, and in Additive mode until the loading screen is unloaded
+        while (operation.isDone == false || (loadSceneMode == LoadSceneMode.Additive && audioListener.enabled))
         {
             // Developer is in charge with allowing level loading to finish loading before finishing
             // So keep repeating the loop until progress got to 90% or if LoadSceneMode is not Additive.

@@ -46,6 +46,7 @@ public class ModeManager : MonoBehaviour
         else
         {
             Instance = this;
+            DontDestroyOnLoad(this);
         }
     }
 
@@ -81,9 +82,8 @@ public class ModeManager : MonoBehaviour
         }
         // Index of stage's scene name
         string sceneName = StageData.Instance.Stages[indexScene];
-        // Scenes are loaded by the name stored in StageData.Stages.
-        SceneManager.LoadScene(sceneName);
-        indexScene = SceneManager.GetSceneByName(sceneName).buildIndex;
+        // The caller loads the scene through the loading screen, by its place in the build order.
+        indexScene = System.Array.IndexOf(ReadSceneNames.singleton.scenes, sceneName);
         // Advancing after the last stage makes IsFinished true.
         currentIndex += 1;
     }

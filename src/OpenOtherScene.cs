@@ -58,8 +58,8 @@ public class OpenOtherScene : MonoBehaviour
                 break;
         }
 
-        SceneManager.LoadScene(sceneName);
-        LoadingScreenManager.LoadScene(SceneManager.GetSceneByName(sceneName).buildIndex);
+        // The build index comes from the build order, since a scene not loaded yet has none.
+        LoadingScreenManager.LoadScene(System.Array.IndexOf(ReadSceneNames.singleton.scenes, sceneName));
     }
 
     public void OpenChallengeGame()

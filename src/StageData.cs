@@ -42,7 +42,8 @@ public class StageData : MonoBehaviour
     bool _isCleared;
     public bool IsCleared
     {
-        get { return _isCleared; }
+        // Read back from PlayerPrefs, so a flag saved before a restart counts.
+        get { return Convert.ToBoolean(PlayerPrefs.GetInt("Clear")); }
         set
         {
             // Stored as 0 or 1 under "Clear" and read back into the field.

@@ -19,6 +19,20 @@ public class LoadingTests : Play
     }
 
     [Fact]
+    public void AdditiveLoadingUnloadsTheLoadingScreenAfterTwoSeconds()
+    {
+        Start();
+        LoadingScreenManager.LoadScene(3);
+        Engine.Step();
+        Find<LoadingScreenManager>().loadSceneMode = UnityEngine.SceneManagement.LoadSceneMode.Additive;
+        Wait(1.9f);
+        Assert.True(Shown("Tip") && Shown("StageManager"));
+        Wait(0.2f);
+        Assert.False(Shown("Tip"));
+        Assert.True(Shown("StageManager"));
+    }
+
+    [Fact]
     public void SceneNumberButtonRefusesANumberOutsideTheBuild()
     {
         Start();

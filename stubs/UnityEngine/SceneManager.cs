@@ -40,14 +40,6 @@ namespace UnityEngine.SceneManagement
             return new Scene(Engine.activeScene);
         }
 
-        /// <summary>
-        /// Build index -1 when no scene of that name is in the build.
-        /// </summary>
-        public static Scene GetSceneByName(string name)
-        {
-            return new Scene(Engine.SceneIndex(name), name);
-        }
-
         public static void LoadScene(string sceneName)
         {
             int index = Engine.SceneIndex(sceneName);
