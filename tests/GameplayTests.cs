@@ -208,7 +208,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void ReplayingAnEarlierStageUnlocksNothing()
+    public void WinningAnEarlierOrTheLastStageUnlocksNothing()
     {
         PlayerPrefs.SetInt("highestStageID", 2);
         Start();
@@ -217,13 +217,8 @@ public class GameplayTests : Play
         Assert.True(Shown("WinDialog"));
         Assert.Equal(2, StageData.Instance.HighestUnlockedStageID);
         Assert.False(StageData.Instance.IsCleared);
-    }
 
-    [Fact]
-    public void WinningTheLastStageUnlocksNothing()
-    {
         PlayerPrefs.SetInt("highestStageID", 3);
-        Start();
         Load("GameT19");
         Wait(0.1f);
         GameManager.Instance.Win();
