@@ -42,8 +42,7 @@ public class StageData : MonoBehaviour
     bool _isCleared;
     public bool IsCleared
     {
-        // Read back from PlayerPrefs, so a flag saved before a restart counts.
-        get { return Convert.ToBoolean(PlayerPrefs.GetInt("Clear")); }
+        get { return _isCleared; }
         set
         {
             // Stored as 0 or 1 under "Clear" and read back into the field.
@@ -67,6 +66,9 @@ public class StageData : MonoBehaviour
         DontDestroyOnLoad(this);
 
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
+
+        // A flag saved before a restart counts.
+        _isCleared = Convert.ToBoolean(PlayerPrefs.GetInt("Clear"));
 
         InitiateStage();
     }
