@@ -50,8 +50,8 @@ public class AttackManager : MonoBehaviour {
     public Transform forehead;
     public Transform mouth;
 
-    PoolManager _tempPool1;
-    PoolManager _tempPool2;
+    PoolManager _leftEyePool;
+    PoolManager _rightEyePool;
     Transform _tempParent1;
 
     /// <summary>
@@ -80,8 +80,7 @@ public class AttackManager : MonoBehaviour {
     /// </summary>
     public int[] AttackIDs {
         get {
-            int[] myArray = _attackIDs.ToArray();
-            return myArray;
+            return _attackIDs.ToArray();
         }
     }
 
@@ -107,10 +106,9 @@ public class AttackManager : MonoBehaviour {
 
     // 1 projectile weapon
     private void CreatePoolProjectile() {
-        PoolManager tempPool = new PoolManager();
-        _tempPool1 = tempPool;
+        _leftEyePool = new PoolManager();
 
-        _tempPool1.CreatePool(projLeftEye.prefab, poolSizeW01, leftEye, Vector2.zero);
+        _leftEyePool.CreatePool(projLeftEye.prefab, poolSizeW01, leftEye, Vector2.zero);
 
         // left
         Weapon01[] weapon01Left = leftEye.GetComponentsInChildren<Weapon01>(true);
@@ -123,16 +121,15 @@ public class AttackManager : MonoBehaviour {
         }
 
         // right
-        PoolManager tempPool2 = new PoolManager();
-        _tempPool2 = tempPool2;
+        _rightEyePool = new PoolManager();
 
-        _tempPool2.CreatePool(projRightEye.prefab, poolSizeW01, rightEye, Vector2.zero);
+        _rightEyePool.CreatePool(projRightEye.prefab, poolSizeW01, rightEye, Vector2.zero);
 
-        Weapon01[] weapon02Right = rightEye.GetComponentsInChildren<Weapon01>(true);
+        Weapon01[] weapon01Right = rightEye.GetComponentsInChildren<Weapon01>(true);
 
-        for (int i = 0; i < weapon02Right.Length; i++) {
-            weapon02Right[i].isReverse = false;
-            weapon02Right[i].TParent = rightEye;
+        for (int i = 0; i < weapon01Right.Length; i++) {
+            weapon01Right[i].isReverse = false;
+            weapon01Right[i].TParent = rightEye;
         }
     }
 
@@ -141,49 +138,49 @@ public class AttackManager : MonoBehaviour {
     /// almost at once.
     /// </summary>
     public float SearchDurationAttackByID(int attackID) {
-        float durationID = 0f;
+        float duration = 0f;
 
         switch (attackID) {
             case (int)Weapon.W01_Reserved:
-                durationID = durationW01;
+                duration = durationW01;
                 break;
 
             case (int)Weapon.W02:
-                durationID = durationW02;
+                duration = durationW02;
                 break;
 
             case (int)Weapon.W03:
-                durationID = durationW03;
+                duration = durationW03;
                 break;
 
             case (int)Weapon.W04:
-                durationID = durationW04;
+                duration = durationW04;
                 break;
 
             case (int)Weapon.W05:
-                durationID = durationW05;
+                duration = durationW05;
                 break;
 
             case (int)Weapon.W06:
-                durationID = durationW06;
+                duration = durationW06;
                 break;
 
             case (int)Weapon.W07:
-                durationID = durationW07;
+                duration = durationW07;
                 break;
 
             case (int)Weapon.W08:
-                durationID = durationW08;
+                duration = durationW08;
                 break;
 
             case (int)Weapon.W09:
-                durationID = durationW09;
+                duration = durationW09;
                 break;
             default:
                 break;
         }
 
-        return durationID;
+        return duration;
     }
 
     private void PoolAttackTypes(Weapon[] weapon) {
@@ -255,16 +252,16 @@ public class AttackManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// atkDuration is an absolute end time. For example, with a start at t=10 and duration 5: move
-    /// to origin, go idle at t&gt;13, fire at t&gt;14.
+    /// atkEndTime is an absolute time, the attack's start plus its duration. For example, with a
+    /// start at t=10 and duration 5: move to origin, go idle at t&gt;13, fire at t&gt;14.
     /// </summary>
-    public void AtkCodeW01(StatePatternEnemyAI enemyAI, float atkDuration) {
+    public void AtkCodeW01(StatePatternEnemyAI enemyAI, float atkEndTime) {
         if (!IsAtOrigin(enemyAI)) {
             enemyAI.transform.position = Vector2.MoveTowards(enemyAI.transform.position, enemyAI.originPosition, enemyAI.moveSpeed * Time.deltaTime);
             // Re-armed while travelling, so the laser sound plays once per volley.
             _playSoundOnce = false;
         } else {
-            if (Time.time > atkDuration - 2f) {
+            if (Time.time > atkEndTime - 2f) {
                 if (enemyAI.isTimeToAttack) {
                     // start animation to idle
                     enemyAI.topengAnimator.SetBool("IsStop", true);
@@ -273,7 +270,7 @@ public class AttackManager : MonoBehaviour {
                 }
             }
 
-            if (Time.time > atkDuration - 1f) {
+            if (Time.time > atkEndTime - 1f) {
                 // Firing needs IsStop to have been set, so it only happens while isTimeToAttack
                 // was still true at the 2s mark.
                 if (enemyAI.topengAnimator.GetBool("IsStop")) {
@@ -283,8 +280,8 @@ public class AttackManager : MonoBehaviour {
                     }
 
                     // shooting projectile ovee eyes 
-                    projLeftEye.Shoot(_tempPool1, projLeftEye.prefab, leftEye.position);
-                    projRightEye.Shoot(_tempPool2, projRightEye.prefab, rightEye.position);
+                    projLeftEye.Shoot(_leftEyePool, projLeftEye.prefab, leftEye.position);
+                    projRightEye.Shoot(_rightEyePool, projRightEye.prefab, rightEye.position);
 
                     enemyAI.topengAnimator.SetBool("IsStop", false);
 
@@ -295,20 +292,20 @@ public class AttackManager : MonoBehaviour {
         }
     }
 
-    public void AtkCodeW02(StatePatternEnemyAI enemyAI, int randomWPIndex, float atkDuration) {
+    public void AtkCodeW02(StatePatternEnemyAI enemyAI, int randomWPIndex, float atkEndTime) {
         // randomWPIndex comes from AttackState and must be within wayPoints.
         if (!IsArrived(enemyAI, enemyAI.wayPoints[randomWPIndex].position)) {
             enemyAI.transform.position = Vector2.MoveTowards(enemyAI.transform.position, enemyAI.wayPoints[randomWPIndex].position, enemyAI.moveSpeed * Time.deltaTime);
         } else { // a little infront of A.k.A on the eye pos
 
-            if (Time.time > atkDuration - 2f) {
+            if (Time.time > atkEndTime - 2f) {
                 if (enemyAI.isTimeToAttack) {
                     // start animation to idle
                     enemyAI.topengAnimator.SetBool("IsStop", true);
                 }
             }
 
-            if (Time.time > atkDuration - 1f) {
+            if (Time.time > atkEndTime - 1f) {
                 if (enemyAI.topengAnimator.GetBool("IsStop")) {
                     ubhLeftW02.StartShotRoutine();
                     ubhRight02.StartShotRoutine();
@@ -323,19 +320,19 @@ public class AttackManager : MonoBehaviour {
         }
     }
 
-    public void AtkCodeW03(StatePatternEnemyAI enemyAI, int randomWPIndex, float atkDuration) {
+    public void AtkCodeW03(StatePatternEnemyAI enemyAI, int randomWPIndex, float atkEndTime) {
         if (!IsArrived(enemyAI, enemyAI.wayPoints[randomWPIndex].position)) {
             enemyAI.transform.position = Vector2.MoveTowards(enemyAI.transform.position, enemyAI.wayPoints[randomWPIndex].position, enemyAI.moveSpeed * Time.deltaTime);
         } else { // a little infront of A.k.A on the eye pos
 
-            if (Time.time > atkDuration - 2f) {
+            if (Time.time > atkEndTime - 2f) {
                 if (enemyAI.isTimeToAttack) {
                     // start animation to idle
                      enemyAI.topengAnimator.SetBool("IsStop", true);
                 }
             }
 
-            if (Time.time > atkDuration - 1f) {
+            if (Time.time > atkEndTime - 1f) {
                 if (enemyAI.topengAnimator.GetBool("IsStop")) {
                     ubhLeftW03.StartShotRoutine();
                     ubhRight03.StartShotRoutine();
@@ -347,20 +344,20 @@ public class AttackManager : MonoBehaviour {
         }
     }
 
-    public void AtkCodeW04(StatePatternEnemyAI enemyAI, float atkDuration) {
+    public void AtkCodeW04(StatePatternEnemyAI enemyAI, float atkEndTime) {
         // Needs at least two waypoints. Index 1 is fixed for W04–W08.
         if (!IsArrived(enemyAI, enemyAI.wayPoints[1].position)) { // forehead waypoint[1]
             enemyAI.transform.position = Vector2.MoveTowards(enemyAI.transform.position, enemyAI.wayPoints[1].position, enemyAI.moveSpeed * Time.deltaTime);
         } else {
 
-            if (Time.time > atkDuration - 2f) {
+            if (Time.time > atkEndTime - 2f) {
                 if (enemyAI.isTimeToAttack) {
                     // start animation to idle
                     enemyAI.topengAnimator.SetBool("IsStop", true);
                 }
             }
 
-            if (Time.time > atkDuration - 1f) {
+            if (Time.time > atkEndTime - 1f) {
                 if (enemyAI.topengAnimator.GetBool("IsStop")) {
                     ubhTopW04.StartShotRoutine();
                     enemyAI.topengAnimator.SetBool("IsStop", false);
@@ -370,19 +367,19 @@ public class AttackManager : MonoBehaviour {
         }
     }
 
-    public void AtkCodeW05(StatePatternEnemyAI enemyAI, float atkDuration) {
+    public void AtkCodeW05(StatePatternEnemyAI enemyAI, float atkEndTime) {
         if (!IsArrived(enemyAI, enemyAI.wayPoints[1].position)) { // forehead waypoint[1]
             enemyAI.transform.position = Vector2.MoveTowards(enemyAI.transform.position, enemyAI.wayPoints[1].position, enemyAI.moveSpeed * Time.deltaTime);
         } else {
 
-            if (Time.time > atkDuration - 2f) {
+            if (Time.time > atkEndTime - 2f) {
                 if (enemyAI.isTimeToAttack) {
                     // start animation to idle
                     enemyAI.topengAnimator.SetBool("IsStop", true);
                 }
             }
 
-            if (Time.time > atkDuration - 1f) {
+            if (Time.time > atkEndTime - 1f) {
                 if (enemyAI.topengAnimator.GetBool("IsStop")) {
                     ubhTopW05.StartShotRoutine();
                     enemyAI.topengAnimator.SetBool("IsStop", false);
@@ -392,19 +389,19 @@ public class AttackManager : MonoBehaviour {
         }
     }
 
-    public void AtkCodeW06(StatePatternEnemyAI enemyAI, float atkDuration) {
+    public void AtkCodeW06(StatePatternEnemyAI enemyAI, float atkEndTime) {
         if (!IsArrived(enemyAI, enemyAI.wayPoints[1].position)) { // forehead waypoint[1]
             enemyAI.transform.position = Vector2.MoveTowards(enemyAI.transform.position, enemyAI.wayPoints[1].position, enemyAI.moveSpeed * Time.deltaTime);
         } else {
 
-            if (Time.time > atkDuration - 2f) {
+            if (Time.time > atkEndTime - 2f) {
                 if (enemyAI.isTimeToAttack) {
                     // start animation to idle
                     enemyAI.topengAnimator.SetBool("IsStop", true);
                 }
             }
 
-            if (Time.time > atkDuration - 1f) {
+            if (Time.time > atkEndTime - 1f) {
                 // Unlike W02–W05, IsStop is not cleared here. AttackState clears it when the
                 // attack ends.
                 if (enemyAI.isTimeToAttack) {
@@ -415,19 +412,19 @@ public class AttackManager : MonoBehaviour {
         }
     }
 
-    public void AtkCodeW07(StatePatternEnemyAI enemyAI, float atkDuration) {
+    public void AtkCodeW07(StatePatternEnemyAI enemyAI, float atkEndTime) {
         if (!IsArrived(enemyAI, enemyAI.wayPoints[1].position)) { // mouth waypoint[1]
             enemyAI.transform.position = Vector2.MoveTowards(enemyAI.transform.position, enemyAI.wayPoints[1].position, enemyAI.moveSpeed * Time.deltaTime);
         } else {
 
-            if (Time.time > atkDuration - 2f) {
+            if (Time.time > atkEndTime - 2f) {
                 if (enemyAI.isTimeToAttack) {
                     // start animation to idle
                     enemyAI.topengAnimator.SetBool("IsStop", true);
                 }
             }
 
-            if (Time.time > atkDuration - 1f) {
+            if (Time.time > atkEndTime - 1f) {
                 if (enemyAI.isTimeToAttack) {
                     ubhBottom07.StartShotRoutine();
                     enemyAI.isTimeToAttack = false;
@@ -436,19 +433,19 @@ public class AttackManager : MonoBehaviour {
         }
     }
 
-    public void AtkCodeW08(StatePatternEnemyAI enemyAI, float atkDuration) {
+    public void AtkCodeW08(StatePatternEnemyAI enemyAI, float atkEndTime) {
         if (!IsArrived(enemyAI, enemyAI.wayPoints[1].position)) { // mouth waypoint[1]
             enemyAI.transform.position = Vector2.MoveTowards(enemyAI.transform.position, enemyAI.wayPoints[1].position, enemyAI.moveSpeed * Time.deltaTime);
         } else {
 
-            if (Time.time > atkDuration - 2f) {
+            if (Time.time > atkEndTime - 2f) {
                 if (enemyAI.isTimeToAttack) {
                     // start animation to idle
                     enemyAI.topengAnimator.SetBool("IsStop", true);
                 }
             }
 
-            if (Time.time > atkDuration - 1f) {
+            if (Time.time > atkEndTime - 1f) {
                 if (enemyAI.isTimeToAttack) {
 
                     ubhBottom08.StartShotRoutine();
@@ -462,7 +459,7 @@ public class AttackManager : MonoBehaviour {
     /// DONE EXPERIMENTAL Attack
     /// </summary>
     // fall -> go up auto (force)
-    public void AtkCodeW09(StatePatternEnemyAI enemyAI, float atkDuration) {
+    public void AtkCodeW09(StatePatternEnemyAI enemyAI, float atkEndTime) {
         // Drives the slam every frame until Weapon09 finishes or the end time passes, whichever
         // clears isTimeToAttack first.
         if (enemyAI.isTimeToAttack) {
@@ -471,7 +468,7 @@ public class AttackManager : MonoBehaviour {
 
             // The end time cuts the slam off even mid-fall. Weapon09's flags are not reset in that
             // case.
-            if (Time.time > atkDuration) {
+            if (Time.time > atkEndTime) {
                 enemyAI.isTimeToAttack = false;
             }
 

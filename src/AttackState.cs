@@ -12,7 +12,7 @@ public class AttackState : IEnemyState {
 
     private int _currentAttackID;
     private int _currentIndexAttackID;
-    private float _tempAttackDuration;
+    private float _attackEndTime;
 
     private bool _isGetRandomAttack;
     private bool _isGetRandomWP;
@@ -82,51 +82,51 @@ public class AttackState : IEnemyState {
     private void LaunchAttack(int attackID) {
         switch (attackID) {
             case (int)Weapon.W01_Reserved:
-                AttackManager.Instance.AtkCodeW01(_enemy, _tempAttackDuration);
+                AttackManager.Instance.AtkCodeW01(_enemy, _attackEndTime);
 
                 // The attack ends only when both its routine has cleared isTimeToAttack and the
                 // end time has passed.
-                if (!_enemy.isTimeToAttack && (Time.time > _tempAttackDuration)) {
+                if (!_enemy.isTimeToAttack && (Time.time > _attackEndTime)) {
                     ToNextState();
                 }
                 break;
 
             case (int)Weapon.W02:
-                AttackManager.Instance.AtkCodeW02(_enemy, _randomPoint, _tempAttackDuration);
+                AttackManager.Instance.AtkCodeW02(_enemy, _randomPoint, _attackEndTime);
 
-                if (!_enemy.isTimeToAttack && (Time.time > _tempAttackDuration)) {
+                if (!_enemy.isTimeToAttack && (Time.time > _attackEndTime)) {
                     ToNextState();
                 }
                 break;
 
             case (int)Weapon.W03:
-                AttackManager.Instance.AtkCodeW03(_enemy, _randomPoint, _tempAttackDuration);
+                AttackManager.Instance.AtkCodeW03(_enemy, _randomPoint, _attackEndTime);
 
-                if (!_enemy.isTimeToAttack && (Time.time > _tempAttackDuration)) {
+                if (!_enemy.isTimeToAttack && (Time.time > _attackEndTime)) {
                     ToNextState();
                 }
                 break;
 
             case (int)Weapon.W04:
-                AttackManager.Instance.AtkCodeW04(_enemy, _tempAttackDuration);
+                AttackManager.Instance.AtkCodeW04(_enemy, _attackEndTime);
 
-                if (!_enemy.isTimeToAttack && (Time.time > _tempAttackDuration)) {
+                if (!_enemy.isTimeToAttack && (Time.time > _attackEndTime)) {
                     ToNextState();
                 }
                 break;
 
             case (int)Weapon.W05:
-                AttackManager.Instance.AtkCodeW05(_enemy, _tempAttackDuration);
+                AttackManager.Instance.AtkCodeW05(_enemy, _attackEndTime);
 
-                if (!_enemy.isTimeToAttack && (Time.time > _tempAttackDuration)) {
+                if (!_enemy.isTimeToAttack && (Time.time > _attackEndTime)) {
                     ToNextState();
                 }
                 break;
 
             case (int)Weapon.W06:
-                AttackManager.Instance.AtkCodeW06(_enemy, _tempAttackDuration);
+                AttackManager.Instance.AtkCodeW06(_enemy, _attackEndTime);
 
-                if (!_enemy.isTimeToAttack && (Time.time > _tempAttackDuration)) {
+                if (!_enemy.isTimeToAttack && (Time.time > _attackEndTime)) {
                     _enemy.topengAnimator.SetBool("IsStop", false);
 
                     ToNextState();
@@ -134,27 +134,27 @@ public class AttackState : IEnemyState {
                 break;
 
             case (int)Weapon.W07:
-                AttackManager.Instance.AtkCodeW07(_enemy, _tempAttackDuration);
+                AttackManager.Instance.AtkCodeW07(_enemy, _attackEndTime);
 
-                if (!_enemy.isTimeToAttack && (Time.time > _tempAttackDuration)) {
+                if (!_enemy.isTimeToAttack && (Time.time > _attackEndTime)) {
                     _enemy.topengAnimator.SetBool("IsStop", false);
                     ToNextState();
                 }
                 break;
 
             case (int)Weapon.W08:
-                AttackManager.Instance.AtkCodeW08(_enemy, _tempAttackDuration);
+                AttackManager.Instance.AtkCodeW08(_enemy, _attackEndTime);
 
-                if (!_enemy.isTimeToAttack && (Time.time > _tempAttackDuration)) {
+                if (!_enemy.isTimeToAttack && (Time.time > _attackEndTime)) {
                     _enemy.topengAnimator.SetBool("IsStop", false);
                     ToNextState();
                 }
                 break;
 
             case (int)Weapon.W09:
-                AttackManager.Instance.AtkCodeW09(_enemy, _tempAttackDuration);
+                AttackManager.Instance.AtkCodeW09(_enemy, _attackEndTime);
 
-                if (!_enemy.isTimeToAttack && (Time.time > _tempAttackDuration)) {
+                if (!_enemy.isTimeToAttack && (Time.time > _attackEndTime)) {
                     ToNextState();
                 }
                 break;
@@ -190,7 +190,7 @@ public class AttackState : IEnemyState {
 
             // Turns the relative duration into an absolute end time that the AtkCode methods
             // compare with Time.time.
-            _tempAttackDuration = AttackManager.Instance.SearchDurationAttackByID(_currentAttackID) + Time.time;
+            _attackEndTime = AttackManager.Instance.SearchDurationAttackByID(_currentAttackID) + Time.time;
 
             _isGetRandomAttack = true;
         }

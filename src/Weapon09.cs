@@ -117,9 +117,9 @@ public class Weapon09 : MonoBehaviour {
     // ======================================
 
 
-    private bool IsAtPosition(float enemyAI, float player) {
+    private bool IsAtPosition(float position, float target) {
         // MoveTowards lands exactly on its target, so the approximate compare ends each move.
-        return Mathf.Approximately(enemyAI, player);
+        return Mathf.Approximately(position, target);
     }
 
     private void StartSlamDelay() {
@@ -153,11 +153,11 @@ public class Weapon09 : MonoBehaviour {
             // 1s shake on x only, with strength 0.1 and 20 vibrations. Completion unlocks the
             // raise.
             cameraToShake.DOShakePosition(1f, new Vector3(0.1f, 0, 0), 20)
-                .OnComplete(() => OnFnishedAttack());
+                .OnComplete(() => OnFinishedAttack());
         }
     }
 
-    private void OnFnishedAttack() {
+    private void OnFinishedAttack() {
         _col.isTrigger = false;
         _isCompleteSlam = true;
     }
