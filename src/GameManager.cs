@@ -321,13 +321,13 @@ public class GameManager : MonoBehaviour
     public int CustomRandom()
     {
         // Fiftyfifty chance
-        int _code = Random.Range(1, 11);
+        int roll = Random.Range(1, 11);
 
         // Random word that will be displayed
         int randomIndex = 0;
 
-        // _code will be 1-3
-        if (_code >= 1 && _code <= 3)
+        // roll will be 1-3
+        if (roll >= 1 && roll <= 3)
         {
             // Roughly 3 in 10 calls pick a random word other than the high priority one; the rest
             // return the word the player needs next. This loop needs at least two words to exit.
@@ -341,8 +341,8 @@ public class GameManager : MonoBehaviour
 
             randomIndex = idx;
         }
-        // _code will be 4-10
-        else if (_code > 3 && _code < 11)
+        // roll will be 4-10
+        else if (roll > 3 && roll < 11)
         {
             // It has high priority, because player is currently working on it
             randomIndex = _wordIndexHighPriority;
@@ -420,8 +420,7 @@ public class GameManager : MonoBehaviour
         ("wrong", SoundManager.Instance.CurrentSoundVol);
 
         // The indicator is made fully opaque, then faded to transparent over 3 seconds.
-        Color alpha = Color.white;
-        wrongPickIndicatorImage.color = alpha;
+        wrongPickIndicatorImage.color = Color.white;
         wrongPickIndicatorImage.DOFade(0, 3);
     }
 

@@ -49,8 +49,7 @@ public class IdleState : IEnemyState
     {
         // Random.Range with int bounds excludes the upper one, so this gives 0 or 1 and idle never
         // picks itself.
-        var nextState = Random.Range(0, 2);
-        switch (nextState)
+        switch (Random.Range(0, 2))
         {
             case 0:
                 Debug.Log("Move");

@@ -17,13 +17,12 @@ public class IntroEnding : MonoBehaviour {
         Time.timeScale = 1;
         
         // White at zero alpha; FadeIn raises alpha, so the text starts invisible.
-        Color blackFade = new Color(1, 1, 1, 0);
-        Color black = Color.black;
+        Color transparentColor = new Color(1, 1, 1, 0);
 
-        introEndingText.color = blackFade;
+        introEndingText.color = transparentColor;
         introEndingText.gameObject.SetActive(false);
 
-        blackPanel.color = black;
+        blackPanel.color = Color.black;
         blackPanel.gameObject.SetActive(true);
 
         StartCoroutine("Play");

@@ -62,8 +62,7 @@ public class MoveState : IEnemyState
 
     private void ToNextState()
     {
-        var nextState = Random.Range(0, 2);
-        switch (nextState)
+        switch (Random.Range(0, 2))
         {
             case 0:
                 Debug.Log("Idle");

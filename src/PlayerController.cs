@@ -35,9 +35,8 @@ public class PlayerController : MonoBehaviour
         // Includes inactive bullets, since pooled ones start disabled.
         for (int i = 0; i < bullets.Length; i++)
         {
-            var currentBullet = bullets[i];
             // Bullet.OnObjectReuse uses TParent to reparent the bullet back under the spawn point.
-            currentBullet.TParent = bulletSpawnPoint;
+            bullets[i].TParent = bulletSpawnPoint;
         }
     }
 

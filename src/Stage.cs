@@ -63,9 +63,7 @@ public class Stage1 : MonoBehaviour {
         // Saved so Shot can put the bullet back after each flight.
         originPos = bullet.transform.localPosition;
 
-        Color white = Color.white;
-
-        whitePanel.color = white;
+        whitePanel.color = Color.white;
 
         ClearDialog();
 
@@ -230,10 +228,10 @@ public class Stage1 : MonoBehaviour {
     }
 
     IEnumerator Shot() {
-        float temp = Time.time;
+        float startTime = Time.time;
         // Time.time is scaled, so under Final's 0.25 time scale the 5 s flight would take 20 real
         // seconds.
-        while (Time.time < temp + 5)
+        while (Time.time < startTime + 5)
         {
             bullet.transform.position = Vector2.MoveTowards(bullet.transform.position, DestinationPoint(4).position, 6 * Time.deltaTime);
             yield return null;
@@ -292,23 +290,22 @@ public class Stage2 : MonoBehaviour {
 
         // White at zero alpha; used to hide the enemy sprite, the intro text and the white panel
         // until faded in.
-        Color blackFade = new Color(1, 1, 1, 0);
-        Color black = Color.black;
+        Color transparentColor = new Color(1, 1, 1, 0);
 
         // The animator stays off while hidden, so the enemy is still until ShowMusuh fades it in.
         musuh.transform.GetChild(0).GetComponent<Animator>().enabled = false;
-        musuh.transform.GetChild(0).GetComponent<SpriteRenderer>().color = blackFade;
+        musuh.transform.GetChild(0).GetComponent<SpriteRenderer>().color = transparentColor;
 
         EnableDialog(false);
         ClearDialog();
 
-        introText.color = blackFade;
+        introText.color = transparentColor;
         introText.gameObject.SetActive(false);
 
-        blackPanel.color = black;
+        blackPanel.color = Color.black;
         blackPanel.gameObject.SetActive(true);
 
-        whitePanel.color = blackFade;
+        whitePanel.color = transparentColor;
         whitePanel.gameObject.SetActive(false);
 
         StartCoroutine("Play");

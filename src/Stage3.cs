@@ -33,14 +33,13 @@ public class Stage3 : MonoBehaviour {
 		// Needs an active object named "DestinationPoints" in the scene; its children are
 		// addressed by sibling order in DestinationPoint.
 		destinations = GameObject.Find ("DestinationPoints").transform;
-		Color whiteColor = Color.white; //Bright White
 
 //		Idle Off
 		musuh.transform.GetChild(0).GetComponent<Animator> ().enabled = false;
 
 		EnableDialog (false);
 		ClearDialog ();
-		whitePanel.color = whiteColor;
+		whitePanel.color = Color.white;
 		whitePanel.gameObject.SetActive (false);
 		// Started by name, so renaming Play breaks this without a compile error.
 		StartCoroutine ("Play");

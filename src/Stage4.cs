@@ -40,7 +40,6 @@ public class Stage4 : MonoBehaviour {
 		// Text and the white panel start at alpha 0 because the later FadeIn and FadeOut calls
 		// only tween alpha from the current value.
 		Color transparentColor = new Color (1.0f, 1.0f, 1.0f, 0.0f);
-		Color blackColor = Color.black; //pure black
 		// Lasers start invisible; ShotLaser fades them in.
 		laser [0].color = new Color32 (255, 255, 255, 0);
 		laser [1].color = new Color32 (255, 255, 255, 0);
@@ -49,7 +48,7 @@ public class Stage4 : MonoBehaviour {
 		ClearDialog ();
 		introText.color = transparentColor;
 		introText.gameObject.SetActive (false);
-		blackPanel.color = blackColor;
+		blackPanel.color = Color.black;
 		blackPanel.gameObject.SetActive (true);
 		whitePanel.color = transparentColor;
 		whitePanel.gameObject.SetActive (false);

@@ -47,8 +47,7 @@ public class StageData : MonoBehaviour
         {
             // Stored as 0 or 1 under "Clear" and read back into the field.
             PlayerPrefs.SetInt("Clear", Convert.ToInt32(value));
-            bool cek = Convert.ToBoolean(PlayerPrefs.GetInt("Clear"));
-            _isCleared = cek;
+            _isCleared = Convert.ToBoolean(PlayerPrefs.GetInt("Clear"));
         }
     }
 

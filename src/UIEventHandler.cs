@@ -51,8 +51,7 @@ public class UIEventHandler : MonoBehaviour
 
         // Read after the toggle, so the saved flag and camera mute match the icon now shown.
         bool bgStat = UIMainScreen.Instance.bgDisable.activeInHierarchy;
-        int intStat = bgStat ? 1 : 0;
-        PlayerPrefs.SetInt(_keyStatBG, intStat);
+        PlayerPrefs.SetInt(_keyStatBG, bgStat ? 1 : 0);
 
         // For SFX this check sees the value just saved, so turning effects off is silent and
         // turning them on clicks.
@@ -74,8 +73,7 @@ public class UIEventHandler : MonoBehaviour
         }
 
         bool sfxStat = UIMainScreen.Instance.sfxDisable.activeInHierarchy;
-        int intStat = Convert.ToInt32(sfxStat);
-        PlayerPrefs.SetInt(_keyStatSFX, intStat);
+        PlayerPrefs.SetInt(_keyStatSFX, Convert.ToInt32(sfxStat));
 
         if (IsSFXMuted != 1)
             SoundManager.Instance.PlayingSound("Klik");

@@ -88,16 +88,13 @@ public static class Utils {
 	/// s. A null dialog throws.
 	/// </summary>
 	public static IEnumerator AnimateText (Text ownerText, string owner, Text dialogText, string dialog, float delay) {
-		string tempOwnerText = owner;
-		string tempDialogText = dialog;
-		
-		char[] tempAlphabet = tempDialogText.ToCharArray ();
+		char[] letters = dialog.ToCharArray ();
 
-		ownerText.text = tempOwnerText;
+		ownerText.text = owner;
 		dialogText.text = string.Empty;
 
-		for (int i = 0; i < tempAlphabet.Length; i++) {
-			dialogText.text += tempAlphabet [i];
+		for (int i = 0; i < letters.Length; i++) {
+			dialogText.text += letters [i];
 			yield return new WaitForSeconds (delay);
 		}
 		yield return new WaitForSeconds (1.5f);
