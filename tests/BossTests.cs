@@ -9,7 +9,6 @@ public class BossTests : Play
 {
     private static int Count(string name) => Engine.Roots().Count(go => go.name == name);
 
-    // J16
     [Fact]
     public void BossSwitchesStatesAtLeastThreeSecondsApartAfterThreeSeconds()
     {
@@ -62,7 +61,6 @@ public class BossTests : Play
         Assert.NotEqual(after, ai.transform.position);
     }
 
-    // J17
     [Fact]
     public void EveryWeaponFiresThenEndsAfterItsDuration()
     {

@@ -14,7 +14,6 @@ public class ChallengeTests : Play
         WaitFor("GameT16", 3f);
     }
 
-    // J18
     [Fact]
     public void ChallengePlaysUnlockedStagesInOrderThenCongratulates()
     {

@@ -3,7 +3,6 @@ using Xunit;
 
 public class CutsceneTests : Play
 {
-    // J9
     [Fact]
     public void EachCutsceneTypesItsDialogueThenLoadsItsStage()
     {

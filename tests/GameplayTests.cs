@@ -7,7 +7,6 @@ public class GameplayTests : Play
 {
     private static int Bullets => Engine.Roots().Count(go => go.name == "Bullet(Clone)");
 
-    // J10
     [Fact]
     public void TutorialPausesPagesAndResumes()
     {
@@ -49,7 +48,6 @@ public class GameplayTests : Play
         Assert.False(Shown("TutorialDialog"));
     }
 
-    // J11
     [Fact]
     public void PlayerMovesWhileHeldStaysInBoundsAndFacesItsWay()
     {
@@ -89,7 +87,6 @@ public class GameplayTests : Play
         Assert.Equal(-1f, player.transform.position.x, 2);
     }
 
-    // J12
     [Fact]
     public void WordsFallAndRightCatchRevealsWhileWrongCatchResets()
     {
@@ -125,7 +122,6 @@ public class GameplayTests : Play
         Assert.Contains(3, picks);
     }
 
-    // J13
     [Fact]
     public void WholePhraseSlowsTimeThenFeverShootsThenCoolsDown()
     {
@@ -169,7 +165,6 @@ public class GameplayTests : Play
         Assert.DoesNotContain("Error", Output);
     }
 
-    // J14
     [Fact]
     public void BulletsHurtTheBossAndZeroHpWinsTheStory()
     {
@@ -247,7 +242,6 @@ public class GameplayTests : Play
         Assert.Equal(2, StageData.Instance.HighestUnlockedStageID);
     }
 
-    // J15
     [Fact]
     public void HitsTakeOneHeartPerBlinkAndTheLastHitLoses()
     {

@@ -6,7 +6,6 @@ public class GuideTests : Play
 {
     private int Clicks => Regex.Matches(Output, @"\[sound\] Klik").Count;
 
-    // J19
     [Fact]
     public void GuideTogglesPanelsAndMutesAndQuits()
     {

@@ -3,7 +3,6 @@ using Xunit;
 
 public class LoadingTests : Play
 {
-    // J7
     [Fact]
     public void LoadingScreenShowsTipAndThumbnailAndSwitchesAfterTwoSeconds()
     {
@@ -68,7 +67,6 @@ public class LoadingTests : Play
         WaitFor("GameT16", 3f);
     }
 
-    // J8
     [Fact]
     public void IntroFadesEachLineThenGoesToTheFirstCutscene()
     {

@@ -4,7 +4,6 @@ using Xunit;
 
 public class MainScreenTests : Play
 {
-    // J1
     [Fact]
     public void ButtonsComeInThenCanvasTakesClicksAndMusicPlaysAtSavedLevel()
     {
@@ -24,7 +23,6 @@ public class MainScreenTests : Play
         Assert.Equal("LOW", Find<MainScreenUI>().soundText.text);
     }
 
-    // J2
     [Fact]
     public void SettingsCycleLevelsSaveOnOkAndRestoreOnCancel()
     {
@@ -70,7 +68,6 @@ public class MainScreenTests : Play
         Assert.Equal("MID", TextOf("MusicLevel"));
     }
 
-    // J3
     [Fact]
     public void CreditsOpenAndClose()
     {
@@ -84,7 +81,6 @@ public class MainScreenTests : Play
         Assert.False(Shown("CreditsDialog"));
     }
 
-    // J4
     [Fact]
     public void StorySetsModeHidesButtonsAndLoadsStageAfterDelay()
     {

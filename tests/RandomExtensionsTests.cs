@@ -3,7 +3,6 @@ using Xunit;
 
 public class RandomExtensionsTests : Play
 {
-    // J21
     [Fact]
     public void ShuffleReordersWithoutLosingItems()
     {

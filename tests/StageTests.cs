@@ -12,7 +12,6 @@ public class StageTests : Play
         Wait(1.4f);
     }
 
-    // J5
     [Fact]
     public void BrowsesFromHighestUnlockedAndShowsLockedStagesAsShadows()
     {
@@ -73,7 +72,6 @@ public class StageTests : Play
         Click("Next");
     }
 
-    // J6
     [Fact]
     public void PlayOpensTheStagesCutsceneThroughTheLoadingScreen()
     {

@@ -3,7 +3,6 @@ using Xunit;
 
 public class TweenTests : Play
 {
-    // J20
     [Fact]
     public void BasicsMoveBackAndForthAndSequenceRunsFourYoyoLoops()
     {
