@@ -54,9 +54,6 @@ public class AttackManager : MonoBehaviour {
     PoolManager _rightEyePool;
     Transform _tempParent1;
 
-    /// <summary>
-    /// ################### Added Projectile UbhPro here #####################
-    /// </summary>
     [Header("UBH Weapons")]
     private UbhShotCtrl ubhLeftW02;
     private UbhShotCtrl ubhRight02;
@@ -455,9 +452,6 @@ public class AttackManager : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// DONE EXPERIMENTAL Attack
-    /// </summary>
     // fall -> go up auto (force)
     public void AtkCodeW09(StatePatternEnemyAI enemyAI, float atkEndTime) {
         // Drives the slam every frame until Weapon09 finishes or the end time passes, whichever

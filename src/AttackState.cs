@@ -64,7 +64,7 @@ public class AttackState : IEnemyState {
     }
 
     private void ToNextState() {
-        //*NEW* Random IDLE or MOVE wkwk
+        // Random IDLE or MOVE wkwk
         switch (Random.Range(0, 2)) {
             case 0:
                 ToIdleState();

@@ -651,7 +651,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Refactoring
+    /// The player takes damage from the boss
     /// </summary>
     public void TakeDamage(Collider2D player)
     {

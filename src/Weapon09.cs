@@ -140,7 +140,6 @@ public class Weapon09 : MonoBehaviour {
         }
     }
 
-    ////////// DONE EXPERIMENTAL Attack
     private void OnTriggerEnter2D(Collider2D other) {
         if (other.tag == "Ground") {
             Debug.Log("Is Trigger" + _col.isTrigger);
