@@ -35,10 +35,10 @@ public class BossTests : Play
             entered.Add((time, unpaused, ai.currentPointIndex));
         }
         Assert.True(entered.Count >= 4);
-        Assert.True(entered[0].time > 3f);
+        Assert.True(entered[0].time > StatePatternEnemyAI.globalDelay);
         for (int i = 1; i < entered.Count; i++)
         {
-            Assert.True(entered[i - 1].unpaused || entered[i].time - entered[i - 1].time >= 3f);
+            Assert.True(entered[i - 1].unpaused || entered[i].time - entered[i - 1].time >= StatePatternEnemyAI.globalDelay);
             Assert.NotEqual(entered[i - 1].wayPoint, entered[i].wayPoint);
         }
         Assert.True(fired);
