@@ -61,7 +61,7 @@ public class MainScreenUI : MonoBehaviour
 
     IEnumerator MoveInPrimaryButtons()
     {
-        // Buttons start moving 0.2 s after Start. EnableAllDemoButtons waits another 1 s, so the
+        // Buttons start moving 0.2 s after Start. EnableAllButtons waits another 1 s, so the
         // canvas ignores input for about 1.2 s.
         yield return new WaitForSeconds(0.2f);
 
@@ -70,10 +70,10 @@ public class MainScreenUI : MonoBehaviour
         settingsBtn.MoveIn(GUIAnimSystem.eGUIMove.SelfAndChildren);
         creditsBtn.MoveIn(GUIAnimSystem.eGUIMove.SelfAndChildren);
 
-        StartCoroutine(EnableAllDemoButtons());
+        StartCoroutine(EnableAllButtons());
     }
 
-    IEnumerator EnableAllDemoButtons()
+    IEnumerator EnableAllButtons()
     {
         yield return new WaitForSeconds(1f);
         GUIAnimSystem.Instance.SetGraphicRaycasterEnable(canvas, true);
